@@ -21,7 +21,7 @@ public class AdmobManager : MonoBehaviour {
 
     // Update is called once per frame
     void Update () {
-		
+        if (is_close_interstitial) RequestInterstitial();
 	}
 
     /// <summary>

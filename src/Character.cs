@@ -186,12 +186,12 @@ public class Character : MonoBehaviour
         status.now_moveSpeed = s.now_moveSpeed;
         status.cost = s.cost;
 
-        // Skill 1 adds 20% atk and hp per level; its speed bonus uses the level capped at 100, so
+        // Skill 1 adds 10% atk and hp per level; its speed bonus uses the level capped at 100, so
         // at most triple speed.
         if (GameMaster.skillTimeBoolList[1])
         {
-            status.atk = s.atk * (SavableSingleton<SaveData>.Instance.skillDataList[1].skillLevel * 20 + 100) / 100;
-            status.hp = s.hp * (SavableSingleton<SaveData>.Instance.skillDataList[1].skillLevel * 20 + 100) / 100;
+            status.atk = s.atk * (SavableSingleton<SaveData>.Instance.skillDataList[1].skillLevel * 10 + 100) / 100;
+            status.hp = s.hp * (SavableSingleton<SaveData>.Instance.skillDataList[1].skillLevel * 10 + 100) / 100;
 
             int wkSkillLevel = SavableSingleton<SaveData>.Instance.skillDataList[1].skillLevel;
             if (wkSkillLevel >= 100) wkSkillLevel = 100;
@@ -205,8 +205,7 @@ public class Character : MonoBehaviour
     }
 
     /// <summary>
-    /// Scaled spawn: rate is a percent and speed is 9/8; with skill 1 the stats restart from the
-    /// unscaled source at 10% per level.
+    /// Scaled spawn: rate is a percent and speed is 9/8; skill 1 adds 10% per level on top.
     /// </summary>
     public void InstanceStatusSpecialInit(Status s, int rate)
     {
@@ -218,10 +217,10 @@ public class Character : MonoBehaviour
 
         if (GameMaster.skillTimeBoolList[1])
         {
-            status.atk = s.atk * (SavableSingleton<SaveData>.Instance.skillDataList[1].skillLevel * 10 + 100) / 100;
-            status.hp = s.hp * (SavableSingleton<SaveData>.Instance.skillDataList[1].skillLevel * 10 + 100) / 100;
+            status.atk = status.atk * (SavableSingleton<SaveData>.Instance.skillDataList[1].skillLevel * 10 + 100) / 100;
+            status.hp = status.hp * (SavableSingleton<SaveData>.Instance.skillDataList[1].skillLevel * 10 + 100) / 100;
 
-            status.now_moveSpeed = s.now_moveSpeed * (SavableSingleton<SaveData>.Instance.skillDataList[1].skillLevel * 2 + 100) / 100;
+            status.now_moveSpeed = status.now_moveSpeed * (SavableSingleton<SaveData>.Instance.skillDataList[1].skillLevel * 2 + 100) / 100;
         }
 
         status.maxHp = status.hp;
@@ -240,10 +239,10 @@ public class Character : MonoBehaviour
 
         if (GameMaster.skillTimeBoolList[1])
         {
-            status.atk = s.atk * (SavableSingleton<SaveData>.Instance.skillDataList[1].skillLevel * 10 + 100) / 100;
-            status.hp = s.hp * (SavableSingleton<SaveData>.Instance.skillDataList[1].skillLevel * 10 + 100) / 100;
+            status.atk = status.atk * (SavableSingleton<SaveData>.Instance.skillDataList[1].skillLevel * 10 + 100) / 100;
+            status.hp = status.hp * (SavableSingleton<SaveData>.Instance.skillDataList[1].skillLevel * 10 + 100) / 100;
 
-            status.now_moveSpeed = s.now_moveSpeed * (SavableSingleton<SaveData>.Instance.skillDataList[1].skillLevel * 2 + 100) / 100;
+            status.now_moveSpeed = status.now_moveSpeed * (SavableSingleton<SaveData>.Instance.skillDataList[1].skillLevel * 2 + 100) / 100;
         }
 
         status.maxHp = status.hp;

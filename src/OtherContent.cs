@@ -139,5 +139,6 @@ public class OtherContent : MonoBehaviour {
 
     private void Press3() {
         //アイテムガチャを引いたときの動作
+        FindObjectOfType<ItemMaster>().CallGacyaItem();
     }
 }

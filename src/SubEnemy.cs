@@ -129,13 +129,12 @@ public class SubEnemy : Enemy
 
         if (status.hp <= 0)
         {
-            // Without the skill the reward is double cost; with skill 0 it is cost scaled by 10%
-            // per skill level instead, not doubled.
+            // The reward is double cost; skill 0 adds 10% of it per skill level.
             BigInteger hitGold = status.cost * 2;
 
             if (GameMaster.skillTimeBoolList[0])
             {
-                hitGold = status.cost * (SavableSingleton<SaveData>.Instance.skillDataList[0].skillLevel * 10 + 100) / 100;
+                hitGold = hitGold * (SavableSingleton<SaveData>.Instance.skillDataList[0].skillLevel * 10 + 100) / 100;
             }
 
             ShowHitGold(hitGold * (ItemMaster.Item26_GetGoldRateUp_SubEnemy + 100) / 100,

@@ -40,10 +40,9 @@ public class SubStage : MonoBehaviour {
         for (int i = 0; i < SavableSingleton<SaveData>.Instance.heroCreateAmount; i++)
         {
             GameObject instanceUnit = GameMaster.static_contentUnit.CreaterUnit();
-            // Runs before the null check, so it also receives a null unit.
-            ContentUnit.ChangeSubContent(instanceUnit, transform);
             if (instanceUnit != null)
             {
+                ContentUnit.ChangeSubContent(instanceUnit, transform);
                 GameObject instanceEffect = GameMaster.createPool.GetInstance();
                 if (instanceEffect != null)
                 {
@@ -72,8 +71,7 @@ public class SubStage : MonoBehaviour {
             subEnemyList[i].GetComponent<SubEnemy>().SetEnemyEnable(true);
             //1割くらいの確率で宝箱に差し替える。ボーナス
             int rand = Random.Range(0, 100);
-            // The check is <=, so a rate of 10 matches 11 of the 100 values.
-            if (rand <= ItemMaster.Item21_SubEnemyChangeTreasureRate)
+            if (rand < ItemMaster.Item21_SubEnemyChangeTreasureRate)
             {
                 subEnemyList[i].GetComponent<Image>().sprite = Resources.Load<Sprite>("SubEnemy/999");
                 subEnemyList[i].GetComponent<SubEnemy>().status.SubEnemyStatusInit(stageNum + i, true);

@@ -115,12 +115,11 @@ public class SubUnitContent : ContentUnit {
 
 	public void Create() 
     {
-        // The count rises even when the pool returns no instance.
-        Header.subCount++;
         GameObject instanceUnit = GameMaster.subUnitPool.GetInstance();
        
         if (instanceUnit != null)
         {
+            Header.subCount++;
             instanceUnit.tag = "SubUnit";
             instanceUnit.transform.SetParent(GameMaster.subCreatePoint);
             // Spawns within 0.3 of the sub spawn point so units do not stack on one spot.
@@ -183,7 +182,7 @@ public class SubUnitContent : ContentUnit {
     }
 
     /// <summary>
-    /// Levels up to the next multiple of amount while the spent gold stays below current gold.
+    /// Levels up to the next multiple of amount while the gold covers each level.
     /// Example: level 23, amount 10 goes up to 30.
     /// </summary>
     public override int CalcSuperLevelUp(int amount)
@@ -194,14 +193,11 @@ public class SubUnitContent : ContentUnit {
         // tried.
         int remamount = level % amount;
         int calcNum = amount - remamount;
-        for (int endLevel = level + calcNum; level < endLevel && totalNeedGold < SavableSingleton<SaveData>.Instance.gold; level++)
+        for (int endLevel = level + calcNum; level < endLevel && totalNeedGold + status.cost <= SavableSingleton<SaveData>.Instance.gold; level++)
         {
             totalNeedGold = totalNeedGold + status.cost;
             status.SubUnitLevelUp(unitIndex, level + 1);
         }
-        // The loop adds the cost once more after the last level-up, and that extra cost is removed
-        // before charging.
-        totalNeedGold -= status.cost;
         Header.AddGold(-totalNeedGold);
         return level;
     }
