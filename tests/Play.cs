@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -14,9 +15,16 @@ public static class Play
 
     public static StringWriter Log;
 
+    // ItemMaster's values before any item is applied.
+    public static readonly Dictionary<FieldInfo, object> startingItems = new Dictionary<FieldInfo, object>();
+
     static Play()
     {
         Scenes.Register();
+        foreach (FieldInfo field in typeof(ItemMaster).GetFields(BindingFlags.Public | BindingFlags.Static))
+        {
+            startingItems[field] = field.GetValue(null);
+        }
     }
 
     public static SaveData Save
@@ -47,7 +55,10 @@ public static class Play
     {
         Log = new StringWriter();
         Console.SetOut(Log);
-        typeof(ItemMaster).TypeInitializer.Invoke(null, null);
+        foreach (var item in startingItems)
+        {
+            item.Key.SetValue(null, item.Value);
+        }
         Host.LoadScene("Main");
         Host.RunFrame(FRAME);
     }
