@@ -116,7 +116,7 @@ public static class Scenes
         var enemies = new Transform[3];
         for (int i = 0; i < 3; i++)
         {
-            GameObject enemy = Obj(stageObject, "Enemy" + i, i * 0.6f);
+            GameObject enemy = Obj(stageObject, "Enemy" + i, i * 0.8f);
             enemy.tag = "Enemy";
             enemy.transform.localScale = new Vector3(-1, 1, 1);
             enemy.AddComponent<Image>();
@@ -128,8 +128,8 @@ public static class Scenes
         SubStage subStage = stageObject.AddComponent<SubStage>();
         subStage.subEnemyList = enemies;
         subStage.treasureObject = Chest(stageObject, "SubTreasure", 1, "SubTreasure").gameObject;
-        Box(Obj(stageObject, "ClearFlag", 2.2f), 0.2f, 3f, true).gameObject.AddComponent<SubClearFlag>();
-        GameObject lastRight = Obj(stageObject, "SubLastRight", 3);
+        Box(Obj(stageObject, "ClearFlag", 2.6f), 0.2f, 3f, true).gameObject.AddComponent<SubClearFlag>();
+        GameObject lastRight = Obj(stageObject, "SubLastRight", 3.4f);
         lastRight.AddComponent<SubLastRight>().goToMainPoint = spawn;
         Box(lastRight, 0.2f, 3f, false);
         GameObject createPoint = Obj(stageObject, "CreatePoint", -3);
@@ -275,7 +275,7 @@ public static class Scenes
                 int i = int.Parse(parts[0]);
                 ItemContent item = Obj(items, "Row" + i).AddComponent<ItemContent>();
                 item.itemName = parts[1];
-                item.description = parts[1] + " (" + field.GetValue(null) + ")";
+                item.description = field.Name;
                 item.image = Resources.Load<Sprite>("Item/" + i);
                 itemMaster.itemContentsList[i] = item.gameObject;
             }

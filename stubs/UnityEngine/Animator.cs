@@ -11,11 +11,6 @@ namespace UnityEngine
         int playing = -1;
         float time;
 
-        public string playingClip
-        {
-            get { return playing < 0 ? null : clips[playing].name; }
-        }
-
         public void AddClip(string name, float length, string eventMethod)
         {
             clips.Add((name, length, eventMethod));

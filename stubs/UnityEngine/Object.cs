@@ -61,10 +61,6 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                if (go is T found)
-                {
-                    return found;
-                }
                 T c = go.GetComponent<T>();
                 if (c != null)
                 {
