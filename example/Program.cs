@@ -27,7 +27,8 @@ public static class Program
                     Console.WriteLine(Press(arg));
                     break;
                 case "wait":
-                    for (int i = (int)Math.Round(float.Parse(arg, CultureInfo.InvariantCulture) / FRAME); i > 0; i--)
+                    float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds);
+                    for (int i = (int)Math.Round(seconds / FRAME); i > 0; i--)
                     {
                         Host.RunFrame(FRAME);
                     }
