@@ -7,15 +7,21 @@ using Xunit;
 // Jobs 9 to 16: skills, the orb shop, chests and items, reset, purchases, ads, review, English texts.
 public class ShopTests
 {
+    // A new game with the gold for skill i's first level, which is learned, then used.
+    static string LearnAndPress(int i, int gold)
+    {
+        Play.Start(save => save.gold = gold);
+        Play.Wait(Play.FRAME);
+        Play.Press("Canvas/SkillRows/Row" + i + "/LevelUp");
+        Play.Wait(Play.FRAME);
+        return Play.Press("Canvas/Skills/Skill" + i);
+    }
+
     [Fact]
     public void LearnedSkillRunsItsTimeAndSavesItsCooldownAtQuit()
     {
-        Play.Start(save => save.gold = 30000);
-        Play.Wait(Play.FRAME);
-        Play.Press("Canvas/SkillRows/Row0/LevelUp");
+        Assert.Equal("pressed Canvas/Skills/Skill0", LearnAndPress(0, 30000));
         Assert.Equal(1, Play.Save.skillDataList[0].skillLevel);
-        Play.Wait(Play.FRAME);
-        Assert.Equal("pressed Canvas/Skills/Skill0", Play.Press("Canvas/Skills/Skill0"));
         Play.Wait(1);
         Assert.True(GameMaster.skillTimeBoolList[0]);
         Assert.True(Play.Shown("Canvas/Effects/Skill0Effect"));
@@ -32,11 +38,7 @@ public class ShopTests
     [Fact]
     public void SkillThreeAdBreakGivesOrbs()
     {
-        Play.Start(save => save.gold = 500);
-        Play.Wait(Play.FRAME);
-        Play.Press("Canvas/SkillRows/Row3/LevelUp");
-        Play.Wait(Play.FRAME);
-        Play.Press("Canvas/Skills/Skill3");
+        LearnAndPress(3, 500);
         Play.Wait(Play.FRAME);
         Assert.True(Play.Shown("Canvas/Skill4Dialog"));
         Play.Press("Canvas/Skill4Dialog/Yes");
@@ -48,11 +50,7 @@ public class ShopTests
     [Fact]
     public void SkillTwoBulletsHitTheBoss()
     {
-        Play.Start(save => save.gold = 7770000);
-        Play.Wait(Play.FRAME);
-        Play.Press("Canvas/SkillRows/Row2/LevelUp");
-        Play.Wait(Play.FRAME);
-        Play.Press("Canvas/Skills/Skill2");
+        LearnAndPress(2, 7770000);
         Enemy boss = Scenes.Boss();
         Play.Wait(2);
         // Five bullets of hero atk * 131 / 10 each.
