@@ -77,6 +77,11 @@ public class GameMaster : MonoBehaviour
         {
             CreateBoss();
         }
+        // A new clear is possible once the stage's enemies are beaten.
+        if (isSubStageCleared && System.Array.TrueForAll(subStage.subEnemyList, e => e.GetComponent<SubEnemy>().isDead))
+        {
+            isSubStageCleared = false;
+        }
     }
 
     // A damaged boss comes back with the hp kept in the save.
@@ -109,7 +114,6 @@ public class GameMaster : MonoBehaviour
     // Called when the sub stage is cleared: the next sub stage.
     public void TestButtonPress()
     {
-        isSubStageCleared = false;
         SavableSingleton<SaveData>.Instance.nowSubStage++;
         subStage.StageInit(SavableSingleton<SaveData>.Instance.nowSubStage);
     }

@@ -1,4 +1,5 @@
 using System.Numerics;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -32,6 +33,23 @@ public class BattleTests
         Assert.Equal("2", Play.Text("Sub/SubStage/Text"));
         Assert.Equal(Scenes.Find("Main/Units").transform, hero.transform.parent);
         Assert.DoesNotContain("Error", Play.Log.ToString());
+    }
+
+    [Fact]
+    public void OneWaveClearsTheSubStageOnceAndTheNextClearNeedsTheNewEnemiesBeaten()
+    {
+        Play.Start(save => { save.heroLevel = 100; save.nowHeroAtk = 100000; save.nowHeroHp = 10000000; });
+        for (int i = 0; i < 6; i++)
+        {
+            Play.Press(Play.CREATE);
+            Play.Wait(0.3f);
+        }
+        Play.WaitUntil(() => Play.Units("Sub/SubStage").Count == 0, 20);
+        Assert.Single(Regex.Matches(Play.Log.ToString(), "サブクリア"));
+
+        Play.Press(Play.CREATE);
+        Play.WaitUntil(() => Play.Units("Sub/SubStage").Count == 0, 20);
+        Assert.Equal(2, Regex.Matches(Play.Log.ToString(), "サブクリア").Count);
     }
 
     [Fact]

@@ -21,7 +21,6 @@ namespace System.Numerics
         }
 
         public static implicit operator BigInteger(int v) { return new BigInteger(new Big(v)); }
-        public static implicit operator BigInteger(long v) { return new BigInteger(new Big(v)); }
 
         public static BigInteger operator +(BigInteger a, BigInteger b) { return new BigInteger(a.value + b.value); }
         public static BigInteger operator -(BigInteger a, BigInteger b) { return new BigInteger(a.value - b.value); }
@@ -33,8 +32,6 @@ namespace System.Numerics
         public static bool operator >(BigInteger a, BigInteger b) { return a.value > b.value; }
         public static bool operator <=(BigInteger a, BigInteger b) { return a.value <= b.value; }
         public static bool operator >=(BigInteger a, BigInteger b) { return a.value >= b.value; }
-        public static bool operator ==(BigInteger a, BigInteger b) { return a.value == b.value; }
-        public static bool operator !=(BigInteger a, BigInteger b) { return a.value != b.value; }
 
         public bool Equals(BigInteger other) { return value == other.value; }
         public override bool Equals(object obj) { return obj is BigInteger b && Equals(b); }

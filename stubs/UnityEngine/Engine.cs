@@ -224,14 +224,11 @@ namespace UnityEngine
     {
     }
 
-    // No sound device: a clip played is only recorded.
+    // No sound device: a clip played makes no sound.
     public class AudioSource : Behaviour
     {
-        public AudioClip lastPlayed;
-
         public void PlayOneShot(AudioClip clip)
         {
-            lastPlayed = clip;
         }
     }
 

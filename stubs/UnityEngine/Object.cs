@@ -264,7 +264,6 @@ namespace UnityEngine
         public string tag
         {
             get { return go.tag; }
-            set { go.tag = value; }
         }
 
         public T GetComponent<T>()
@@ -295,7 +294,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentTransform; }
-            set { SetParent(value); }
         }
 
         // The world position stays, as in Unity.
