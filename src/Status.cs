@@ -265,7 +265,7 @@ public class Status {
         // Helper speed bonus caps at 1, reached at level 2000.
         if (animBuff > 1) animBuff = 1;
 
-        now_moveSpeed = (kiso_moveSpeed) * Application.targetFrameRate / 100 + animBuff;
+        now_moveSpeed = (kiso_moveSpeed + ItemMaster.Item5_SubMoveSpeed) * Application.targetFrameRate / 100 + animBuff;
 
         maxHp = hp;
 

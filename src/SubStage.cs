@@ -37,7 +37,7 @@ public class SubStage : MonoBehaviour {
         // afterwards.
         ContentUnit.isSubed = true;
         SoundManager.Instance.PlaySE(1);
-        for (int i = 0; i < SavableSingleton<SaveData>.Instance.heroCreateAmount; i++)
+        for (int i = 0; i < ItemMaster.Item29_HeroOneTapCreateAmount; i++)
         {
             GameObject instanceUnit = GameMaster.static_contentUnit.CreaterUnit();
             if (instanceUnit != null)

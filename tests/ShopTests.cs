@@ -144,6 +144,32 @@ public class ShopTests
     }
 
     [Fact]
+    public void ItemsSpeedUpHelpersSendMoreHeroesAndKeepGoldThroughAReset()
+    {
+        Play.Start();
+        Play.Wait(0.1f);
+        float speed = Play.Get<SubUnitContent>("Canvas/Helpers/List/Row0").status.now_moveSpeed;
+        Play.Start(save =>
+        {
+            save.gold = 200000000;
+            save.itemSaveDataList[5] = new ItemSaveData { isGotBool = true, level = 1 };
+            save.itemSaveDataList[28] = new ItemSaveData { isGotBool = true, level = 1 };
+            save.itemSaveDataList[29] = new ItemSaveData { isGotBool = true, level = 1 };
+        });
+        Play.Wait(0.1f);
+        Assert.Equal(speed + 0.01f * 60 / 100, Play.Get<SubUnitContent>("Canvas/Helpers/List/Row0").status.now_moveSpeed, 4);
+
+        Play.Press(Play.CREATE);
+        Assert.Equal(2, Play.Units("Sub/SubStage").Count);
+
+        Play.Press("Canvas/Reset/Button");
+        Play.Press("Canvas/ResetDialog/Yes");
+        Play.Wait(0.1f);
+        Assert.Equal(2000000, Play.Save.gold);
+        Assert.Equal(2000000, Play.Save.takeOverGold);
+    }
+
+    [Fact]
     public void UnpaidPurchaseFailsAndAnApprovedOneAddsOrbs()
     {
         Play.Start();
