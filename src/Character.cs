@@ -108,9 +108,9 @@ public class Character : MonoBehaviour
 
     void OnCollisionEnter2D(Collision2D col)
     {
-        // Heroes only fight the boss and helpers only fight minor enemies.
-        if ((tag == "MyUnit" && col.gameObject.tag == "MainEnemy") ||
-            (tag == "SubUnit" && col.gameObject.tag == "Enemy"))
+        // Heroes only fight the boss and helpers only fight minor enemies; a dead unit no longer fights.
+        if (status.hp > 0 && ((tag == "MyUnit" && col.gameObject.tag == "MainEnemy") ||
+            (tag == "SubUnit" && col.gameObject.tag == "Enemy")))
         {
 
             isHited = true;

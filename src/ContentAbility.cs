@@ -64,6 +64,10 @@ public class ContentAbility : MonoBehaviour
       cost = CalcCost (tmpLevel + 2) + 10000000;
     }
     costText.text = DamageText.DamageTextChanger(cost);
+    if (SavableSingleton<SaveData>.Instance.abilityLevelList [ index ] > maxLevel && maxLevel != 0) {
+      levelUpButton.SetActive (false);
+      levelText.text = "Lv.MAX";
+    }
   }
 
 

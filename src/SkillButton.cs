@@ -84,8 +84,8 @@ public class SkillButton : MonoBehaviour {
             if (GameMaster.skillTimeBoolList[skillIndex] == true)
             {
                 limit = limit + Time.deltaTime;
-                // Seconds left in the active phase, truncated toward zero.
-                playTimer = (int)(SavableSingleton<SaveData>.Instance.skillDataList[skillIndex].limitTime - limit);
+                // Seconds left in the active phase, rounded up, so the skill ends at limitTime.
+                playTimer = (int)System.Math.Ceiling(SavableSingleton<SaveData>.Instance.skillDataList[skillIndex].limitTime - limit);
                 timeText.text = "" + playTimer;
 
                 //スキルを押した瞬間のみ呼ばれる関数
@@ -128,7 +128,7 @@ public class SkillButton : MonoBehaviour {
                 limit_wait = limit_wait + Time.deltaTime;
                 noneGetImage.SetActive(false);
                 // Remaining cooldown. Example: waitTime 300 with 120 seconds elapsed gives 180.
-                timer = (int)(SavableSingleton<SaveData>.Instance.skillDataList[skillIndex].waitTime - limit_wait);
+                timer = (int)System.Math.Ceiling(SavableSingleton<SaveData>.Instance.skillDataList[skillIndex].waitTime - limit_wait);
 
                 if (timer > 0)
                 {

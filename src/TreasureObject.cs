@@ -43,6 +43,11 @@ public class TreasureObject : MonoBehaviour {
             // Rarity 1 to 3 maps to sprite index 0 to 2.
             transform.FindChild("TreasureImage").GetComponent<SpriteRenderer>().sprite = FindObjectOfType<ItemMaster>().treasureImageList[rareRate - 1];
         }
+        else if (selectTreasureImageNum == -1)
+        {
+            // A chest already taken stays hidden.
+            gameObject.SetActive(false);
+        }
         else if (nowMainStage == 1)
         {
             //もし、宝箱を取得していなかったら、一章導入部は宝箱出現

@@ -127,6 +127,12 @@ public class BattleTests
         Play.Start();
         Play.Press(Play.CREATE);
         Character hero = Play.Units("Sub/SubStage")[0];
+        Play.WaitUntil(() => hero.status.hp <= 0, 10);
+        // Still in its death clip, the hero meets the enemy again: it is counted dead once.
+        Vector3 at = hero.transform.position;
+        hero.transform.position = at + new Vector3(-2, 0, 0);
+        Play.Wait(Play.FRAME);
+        hero.transform.position = at;
         Play.WaitUntil(() => !hero.gameObject.activeSelf, 10);
         Assert.False(hero.gameObject.activeSelf);
         Assert.Equal(0, Header.heroCount);

@@ -110,5 +110,13 @@ public class ProgressTests
         Assert.NotNull(GameMaster.static_contentUnit.CreaterUnit());
         Assert.NotNull(GameMaster.static_contentUnit.CreaterUnit());
         Assert.Null(GameMaster.static_contentUnit.CreaterUnit());
+
+        // An ability already past its cap has no level-up button when the row starts again.
+        Play.Start(save => save.abilityLevelList[0] = 2);
+        ContentAbility ability = Play.Get<ContentAbility>("Canvas/Abilities/Row0");
+        ability.maxLevel = 1;
+        ability.AbilityInit();
+        Assert.Equal("Canvas/Abilities/Row0/LevelUp is not shown", Play.Press("Canvas/Abilities/Row0/LevelUp"));
+        Assert.Equal("Lv.MAX", Play.Text("Canvas/Abilities/Row0/Level"));
     }
 }

@@ -106,6 +106,7 @@ public class ShopTests
         Assert.NotEqual(Play.startingItems[field], owned);
         Play.Restart();
         Assert.Equal(owned, field.GetValue(null));
+        Assert.False(Play.Shown("Main/Treasure"));
     }
 
     [Fact]
