@@ -49,19 +49,19 @@ public class ContentAbility : MonoBehaviour
   public void AbilityInit ()
   {
     levelText.text = "Lv." + SavableSingleton<SaveData>.Instance.abilityLevelList [ index ];
-    int tmpLevel = SavableSingleton<SaveData>.Instance.abilityLevelList [ index ];
+    int level = SavableSingleton<SaveData>.Instance.abilityLevelList [ index ];
     if (index == 0) {
       discText.text = "勇者の最大召喚数を 2 体増やす。";
-      cost = CalcCost (tmpLevel) + 500;
+      cost = CalcCost (level) + 500;
     } else if (index == 1) {
       discText.text = "仲間の生成速度を早くする。";
-      cost = CalcCost (tmpLevel) + 120000;
+      cost = CalcCost (level) + 120000;
     } else if (index == 2) {
       discText.text = "仲間のHPに応じて、勇者のHPを上げる +" + SavableSingleton<SaveData>.Instance.abilityLevelList [ index ] + "%";
-      cost = CalcCost (tmpLevel + 1) + 1000000;
+      cost = CalcCost (level + 1) + 1000000;
     } else if (index == 3) {
       discText.text = "仲間の強さに応じて、勇者の攻撃力を上げる +" + SavableSingleton<SaveData>.Instance.abilityLevelList [ index ] + "%";
-      cost = CalcCost (tmpLevel + 2) + 10000000;
+      cost = CalcCost (level + 2) + 10000000;
     }
     costText.text = DamageText.DamageTextChanger(cost);
     if (SavableSingleton<SaveData>.Instance.abilityLevelList [ index ] > maxLevel && maxLevel != 0) {

@@ -48,17 +48,17 @@ public class ContentSkill : MonoBehaviour
   public void SkillInit ()
   {
     levelText.text = "Lv." + SavableSingleton<SaveData>.Instance.skillDataList [ index ].skillLevel;
-    int tmpLevel = SavableSingleton<SaveData>.Instance.skillDataList [ index ].skillLevel;
+    int level = SavableSingleton<SaveData>.Instance.skillDataList [ index ].skillLevel;
     if (index == 0) {
       discText.text = "一定時間、獲得できるゴールドを" + SavableSingleton<SaveData>.Instance.skillDataList [ 0 ].skillLevel * 10 + "%アップする。";
-      cost = CalcCost (tmpLevel) + 30000;
+      cost = CalcCost (level) + 30000;
 
     } else if (index == 1) {
       discText.text = "一定時間、全キャラの能力を" + SavableSingleton<SaveData>.Instance.skillDataList [ 1 ].skillLevel * 10 + "%アップする。";
-      cost = CalcCost (tmpLevel) + 500000;
+      cost = CalcCost (level) + 500000;
     } else if (index == 2) {
       discText.text = "モンスターを召喚する。";
-      cost = CalcCost (tmpLevel) + 7770000;
+      cost = CalcCost (level) + 7770000;
     } else if (index == 3) {
       discText.text = "休憩をはさみオーブを獲得する。";
       cost = 500;

@@ -86,17 +86,17 @@ public class ItemMaster : MonoBehaviour {
 
 	public void CallGetItem ()
 	{
-		int tmp = SavableSingleton<SaveData>.Instance.haveTreasureList [ 0 ];
-		if (tmp < 100) {
-			itemContentsList [ tmp ].GetComponent<ItemContent> ().GetItem ();
+		int treasureNumber = SavableSingleton<SaveData>.Instance.haveTreasureList [ 0 ];
+		if (treasureNumber < 100) {
+			itemContentsList [ treasureNumber ].GetComponent<ItemContent> ().GetItem ();
 		} else {
-			DialogContent tmpCon = new DialogContent ();
-			tmpCon.image = ticketImage;
-			tmpCon.discText = "オーブを" + (tmp - 99) + "枚、獲得しました。";
-			tmpCon.titleText = "パラレルオーブ";
-			tmpCon.rareRate = 0;
-			FindObjectOfType<GameMaster> ().newsDialog.GetComponent<NewsDialog> ().DialogInit (tmpCon);
-			SavableSingleton<SaveData>.Instance.ticket += (tmp - 99);
+			DialogContent content = new DialogContent ();
+			content.image = ticketImage;
+			content.discText = "オーブを" + (treasureNumber - 99) + "枚、獲得しました。";
+			content.titleText = "パラレルオーブ";
+			content.rareRate = 0;
+			FindObjectOfType<GameMaster> ().newsDialog.GetComponent<NewsDialog> ().DialogInit (content);
+			SavableSingleton<SaveData>.Instance.ticket += (treasureNumber - 99);
 			SavableSingleton<SaveData>.Instance.Save ();
 		}
 		SavableSingleton<SaveData>.Instance.haveTreasureList.RemoveAt (0);

@@ -8,13 +8,13 @@ public class LocalizeTextBox : MonoBehaviour
   // Use this for initialization
   void Start ()
   {
-    Text tmp = GetComponent<Text>();
+    Text text = GetComponent<Text>();
     if(Application.systemLanguage != SystemLanguage.Japanese)
     {
-      tmp.text = englishText;
+      text.text = englishText;
       if(englishFontSize != 0)
       {
-        tmp.fontSize = englishFontSize;
+        text.fontSize = englishFontSize;
       }
     }
   }

@@ -17,8 +17,8 @@ public class SubBoxContent : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        Vector2 height = transform.position;
-        float update = height.y - pos.y;
-        subEffectObject.transform.position = new Vector2(subPos.x, subPos.y + update);
+        Vector2 nowPos = transform.position;
+        float offsetY = nowPos.y - pos.y;
+        subEffectObject.transform.position = new Vector2(subPos.x, subPos.y + offsetY);
 	}
 }

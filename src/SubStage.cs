@@ -79,24 +79,24 @@ public class SubStage : MonoBehaviour {
             // Position inside the current main stage. Example: main stage 3 and stage 25 give 25 -
             // 20 = 5.
             int nowSubStage = stageNum - (SavableSingleton<SaveData>.Instance.nowMainStage - 1) * 10;
-            string spriteNum = "000";
+            string spritePath = "000";
             if (nowSubStage <= 7)
             {
                 // Range's int upper bound is exclusive, so sprites 000 to 051 are chosen.
                 int randSpriteNum = Random.Range(0, 52);
-                spriteNum = string.Format("SubEnemy/{0:000}", randSpriteNum);
+                spritePath = string.Format("SubEnemy/{0:000}", randSpriteNum);
             } else if (nowSubStage == 8 || nowSubStage == 9) {
                 int randSpriteNum = Random.Range(300, 321);
-                spriteNum = string.Format("SubEnemy/{0:000}", randSpriteNum);
+                spritePath = string.Format("SubEnemy/{0:000}", randSpriteNum);
             }
             else {
                 // Fixed sprite for each slot. Example: main stage 2 and slot 1 give (6 - 3 + 1) %
                 // 114 + 500 = 504.
-                spriteNum = string.Format("SubEnemy/{0:000}", (SavableSingleton<SaveData>.Instance.nowMainStage*3 - 3 + i)%114 + 500);
+                spritePath = string.Format("SubEnemy/{0:000}", (SavableSingleton<SaveData>.Instance.nowMainStage*3 - 3 + i)%114 + 500);
             }
 
           
-            subEnemyList[i].GetComponent<Image>().sprite = Resources.Load<Sprite>(spriteNum);
+            subEnemyList[i].GetComponent<Image>().sprite = Resources.Load<Sprite>(spritePath);
             subEnemyList[i].GetComponent<SubEnemy>().status.SubEnemyStatusInit(stageNum + i, false);
             }
             subEnemyList[i].GetComponent<SubEnemy>().SubEnemyInit();

@@ -191,9 +191,9 @@ public class SubUnitContent : ContentUnit {
         int level = status.level;
         // A level already on a multiple gives a remainder of 0, so a full step of amount levels is
         // tried.
-        int remamount = level % amount;
-        int calcNum = amount - remamount;
-        for (int endLevel = level + calcNum; level < endLevel && totalNeedGold + status.cost <= SavableSingleton<SaveData>.Instance.gold; level++)
+        int remainder = level % amount;
+        int levelCount = amount - remainder;
+        for (int endLevel = level + levelCount; level < endLevel && totalNeedGold + status.cost <= SavableSingleton<SaveData>.Instance.gold; level++)
         {
             totalNeedGold = totalNeedGold + status.cost;
             status.SubUnitLevelUp(unitIndex, level + 1);
