@@ -31,7 +31,7 @@ public class Enemy : MonoBehaviour {
     // Use this for initialization
     void Start () {
 
-        ChangeHpBar1();
+        ChangeHpBar();
 
         // Per-hit gold is the kill cost scaled by both boss gold items, divided down by ten
         // million, plus a floor of 252, so every hit pays at least something.
@@ -167,7 +167,7 @@ public class Enemy : MonoBehaviour {
             SavableSingleton<SaveData>.Instance.bossNowHp = status.hp;
 
         }
-        ChangeHpBar1();
+        ChangeHpBar();
     }
 
     // Create DamageText
@@ -222,7 +222,7 @@ public class Enemy : MonoBehaviour {
     /// Hp values can exceed int, so the ratio is taken on at most the leading 8 digits of each
     /// number, with current hp cut by the digit difference.
     /// </summary>
-    public void ChangeHpBar1()
+    public void ChangeHpBar()
     {
         if (status.hp > 0)
         {

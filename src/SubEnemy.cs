@@ -29,7 +29,7 @@ public class SubEnemy : Enemy
     // Use this for initialization
     void Start()
     {
-        ChangeHpBar1();
+        ChangeHpBar();
     }
 
     // Update is called once per frame
@@ -115,7 +115,7 @@ public class SubEnemy : Enemy
                 status.hp = status.maxHp;
             }
 
-            ChangeHpBar1();
+            ChangeHpBar();
         }
 
     }
@@ -148,7 +148,7 @@ public class SubEnemy : Enemy
 
 
         }
-        ChangeHpBar1();
+        ChangeHpBar();
     }
 
     /// <summary>
@@ -166,7 +166,7 @@ public class SubEnemy : Enemy
 
         status.hp = status.maxHp;
 
-        ChangeHpBar1();
+        ChangeHpBar();
 
         transform.localScale = new Vector3(
             -unitScale_y,
