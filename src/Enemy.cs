@@ -292,8 +292,6 @@ public class Enemy : MonoBehaviour {
 
             GameMaster.isMainPlaying = true;
 
-            GameMaster.isMainPlaying = true;
-
         }
     }
 }

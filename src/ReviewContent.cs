@@ -11,8 +11,7 @@ public class ReviewContent : MonoBehaviour {
 
 	public void OpenReviewPage ()
 	{
-		var url = string.Empty;
-		url = "https://play.google.com/store/apps/details?id=com.ralbevia.sekaisen";
+		var url = "https://play.google.com/store/apps/details?id=com.ralbevia.sekaisen";
 
 		Application.OpenURL (url);
 	}

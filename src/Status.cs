@@ -186,8 +186,8 @@ public class Status {
           fAtk  += SavableSingleton<SaveData>.Instance.subUnitStatusList[i].realNowAtk;
         }
 
-        fHp = fHp * (BigInteger)(SavableSingleton<SaveData>.Instance.abilityLevelList[2]) / 100;
-        fAtk = fAtk * (BigInteger)(SavableSingleton<SaveData>.Instance.abilityLevelList[3]) / 100;
+        fHp = fHp * SavableSingleton<SaveData>.Instance.abilityLevelList[2] / 100;
+        fAtk = fAtk * SavableSingleton<SaveData>.Instance.abilityLevelList[3] / 100;
 
         // Hp gets the Item2 percent, a fixed factor of 3 and the Item11 percent before the helper
         // share is added.

@@ -80,7 +80,6 @@ public class SubUnitMaster : MonoBehaviour {
         subUnitContentList = new List<GameObject>();
         foreach (Transform child in subUnitParent.transform) {
             subUnitContentList.Add(child.gameObject);
-            Status second = new Status();
             child.gameObject.GetComponent<SubUnitContent>().CallInitOfParent();
         }
     }

@@ -128,7 +128,7 @@ public class TreasureObject : MonoBehaviour {
         //メインの宝箱を取得したら
         if (tag == "Treasure" && col.tag == "MyUnit" || tag == "SubTreasure" && col.tag == "SubUnit")
         {
-            GameObject treasureAnim = (GameObject)Instantiate(Resources.Load<GameObject>("Treasure/TreasureGet"));
+            GameObject treasureAnim = Instantiate(Resources.Load<GameObject>("Treasure/TreasureGet"));
             treasureAnim.transform.FindChild("TreasureGetAnim").GetComponent<SpriteRenderer>().sprite = FindObjectOfType<ItemMaster>().treasureImageList[rareRate - 1];
             // -1 keeps the chest from being rolled again until the slot is cleared.
             SavableSingleton<SaveData>.Instance.selectTreasureImageList[objectIndex] = -1;//宝箱としてデフォルトで設定されているものを取ったので、その部分を-1にする
